@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class ScrollItemScale_CS : MonoBehaviour {
+}
