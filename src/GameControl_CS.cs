@@ -232,7 +232,7 @@ public class GameControl_CS : MonoBehaviour {
 				GameObject temp2 = Instantiate (confetti2) as GameObject;
 				temp2.transform.position=bomb.transform.position;
 			}
-			bomb.SendMessage("AddTimer",val);
+			bomb.SendMessage("AddTimer",(float)val);
 		}
 	}
 
@@ -347,6 +347,7 @@ public class GameControl_CS : MonoBehaviour {
 		// A time scale of 0 also freezes Update timers and pending Invoke calls until resume.
 		Time.timeScale = 0;
 		pausePanel.gameObject.SetActive (true);
+		pausePanel.GetComponent<PausePopup_CS> ().StartPopup (transform);
 		sound = GameObject.Find ("CarSounds").GetComponent<CarSounds> ();
 		if (sound != null) {
 			sound.GetComponent<AudioSource> ().enabled = false;	

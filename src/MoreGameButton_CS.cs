@@ -5,7 +5,7 @@ using System.Collections;
 public class MoreGameButton_CS : MonoBehaviour
 {
 	private string url;
-	private string urlPrefix = "http://www.moregames.example/moregames/";
+	public string urlPrefix = "http://www.moregames.example/moregames/";
 	public UI2DSprite theSprite;
 	public UIButton button;
 	private int gameNum = 1;

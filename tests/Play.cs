@@ -1,0 +1,52 @@
+// Drives the example as the player does: a fresh start with no saved data, commands one a line,
+// and the game's printed lines captured.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	static readonly string prefs = Path.Combine(Path.GetTempPath(), "hill-tests-prefs.txt");
+
+	protected Play()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+		File.Delete(prefs);
+		UnityEngine.Advertisements.Advertisement.ready = true;
+		UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
+		Console.SetOut(output);
+		Program.Start();
+	}
+
+	public void Dispose() { Console.SetOut(console); }
+
+	/// <summary>Runs the commands, one a line, and returns what was printed meanwhile.</summary>
+	protected string Do(string commands)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (string line in commands.Split('\n')) Program.Command(line);
+		return output.ToString();
+	}
+
+	protected static GameObject Obj(string name) { return Program.Find(name); }
+	protected static T Get<T>(string name) { return Program.Find(name).GetComponent<T>(); }
+	protected static string Text(string name) { return Get<UILabel>(name).text; }
+	protected static int Coins { get { return PlayerPrefs.GetInt("Coins"); } }
+	protected static void Save(string key, int value) { PlayerPrefs.SetInt(key, value); PlayerPrefs.Save(); }
+
+	/// <summary>Into a run with the car on the ground; as from the menu, a car is chosen.</summary>
+	protected void Run()
+	{
+		if (PlayerPrefs.GetInt("Car_Selected") == 0) Save("Car_Selected", 1);
+		Do("load LoadingTracks\nwait 0.1\ntouch FrontTire Ground0\ntouch RearTire Ground0");
+	}
+
+	/// <summary>Into the home menu, its lists centred.</summary>
+	protected void Menu() { Do("load LoadingHomeMenu\nwait 1.5"); }
+}
