@@ -483,7 +483,7 @@ public static class Scenes
 		timer.timePref = EngineHost.Prefab(Obj("TimePlus"));
 		Add<TextMesh>(timer.timePref);
 		Trigger<Rocket_CS>("Rocket", track, 60);
-		Trigger<RocketOff_CS>("RocketOff", track, 80);
+		Trigger<RocketOff_CS>("RocketOff", track, 80).tag = "RocketOff";
 		SlipperyStuff_CS slip = Trigger<SlipperyStuff_CS>("Slippery", track, 100);
 		slip.color = new Color32(120, 200, 40, 255);
 		slip.sprite = Add<SpriteRenderer>(slip.gameObject);

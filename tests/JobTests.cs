@@ -226,12 +226,7 @@ public class JobTests : Play
 		Run();
 		Do("leave FrontTire Ground0\nleave RearTire Ground0\nwait 1");
 		Assert.Equal("AIRTIME X2", Text("AirTimeText"));
-		Transform car = Obj("Car").transform;
-		foreach (float angle in new[] { 270f, 180f, 90f, 0f })
-		{
-			car.eulerAngles = new Vector3(0, 0, angle);
-			Do("wait 0.05");
-		}
+		Turn(270, 180, 90, 0);
 		Assert.Equal("FRONT FLIP\nX1", Text("FlipsText"));
 		Do("touch RearTire Ground0\nsend GameControl DestroyFromBomb\nwait 2");
 		Assert.Equal("1 Front flips", Text("EndFrontFlips"));

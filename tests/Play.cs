@@ -47,6 +47,16 @@ public abstract class Play : IDisposable
 		Do("load LoadingTracks\nwait 0.1\ntouch FrontTire Ground0\ntouch RearTire Ground0");
 	}
 
+	/// <summary>Turns the car through these angles, a few frames each.</summary>
+	protected void Turn(params float[] angles)
+	{
+		foreach (float angle in angles)
+		{
+			Obj("Car").transform.eulerAngles = new Vector3(0, 0, angle);
+			Do("wait 0.05");
+		}
+	}
+
 	/// <summary>Into the home menu, its lists centred.</summary>
 	protected void Menu() { Do("load LoadingHomeMenu\nwait 1.5"); }
 }
