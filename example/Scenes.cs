@@ -190,9 +190,7 @@ public static class Scenes
 		var tracks = new TracksItem_CS[trackNames.Length];
 		for (int i = 0; i < tracks.Length; i++)
 		{
-			GameObject card = Obj("Track" + (i + 1), tracksGrid, 300 * i, 0);
-			if (i == 0) Add<ScrollViewCenter_CS>(card);
-			Add<UICenterOnClick>(card);
+			GameObject card = Card("Track", tracksGrid, i);
 			TracksItem_CS t = tracks[i] = Add<TracksItem_CS>(card);
 			t.tracksControl = tracksControl;
 			t.trackNum = i + 1;
@@ -250,9 +248,7 @@ public static class Scenes
 		var cars = new CarsItem_CS[CarNames.Length];
 		for (int i = 0; i < cars.Length; i++)
 		{
-			GameObject card = Obj("Car" + (i + 1), carsGrid, 300 * i, 0);
-			if (i == 0) Add<ScrollViewCenter_CS>(card);
-			Add<UICenterOnClick>(card);
+			GameObject card = Card("Car", carsGrid, i);
 			CarsItem_CS c = cars[i] = Add<CarsItem_CS>(card);
 			c.carsControl = carsControl;
 			c.carNum = i + 1;
@@ -277,6 +273,15 @@ public static class Scenes
 		GameObject moreButton = Obj("MoreGamesButton", more.gameObject);
 		more.button = Add<UIButton>(moreButton);
 		more.theSprite = Add<UI2DSprite>(moreButton);
+	}
+
+	/// <summary>A card of a list, 300 apart; the list starts centred on the first, and a click centres one.</summary>
+	static GameObject Card(string name, GameObject grid, int i)
+	{
+		GameObject card = Obj(name + (i + 1), grid, 300 * i, 0);
+		if (i == 0) Add<ScrollViewCenter_CS>(card);
+		Add<UICenterOnClick>(card);
+		return card;
 	}
 
 	/// <summary>A clipped scroll view that centres on its children; returns the grid that holds them.</summary>

@@ -421,10 +421,17 @@ namespace UnityEngine
 			if (levelToLoad != null) { string next = levelToLoad; levelToLoad = null; LoadLevel(next); }
 		}
 
-		/// <summary>Runs frames at 60 a second for the given real time.</summary>
+		/// <summary>
+		/// Runs frames at 60 a second for the given time: as fast as they go, but in real time while
+		/// a download is under way.
+		/// </summary>
 		public static void Run(float seconds)
 		{
-			for (int i = 0, n = (int)Math.Round(seconds * 60); i < n; i++) Frame(1f / 60);
+			for (int i = 0, n = (int)Math.Round(seconds * 60); i < n; i++)
+			{
+				Frame(1f / 60);
+				if (coroutines.Any(co => co.waitingOn is WWW w && !w.isDone)) System.Threading.Thread.Sleep(1000 / 60);
+			}
 		}
 
 		internal static void Step(Coroutine co)

@@ -82,7 +82,7 @@ public class JobTests : Play
 		Save("Coins", 6000);
 		Save("carUnlocksTot", 2);
 		Menu();
-		Do("click Track2\nwait 1.5\nclick Track2\nwait 0.5");
+		Choose("Track2");
 		Assert.True(Obj("Popup").activeInHierarchy);
 		Assert.Equal("5000", Text("PopupPrice"));
 		string said = Do("send PopupControl OkClicked\nwait 0.5");
@@ -134,7 +134,7 @@ public class JobTests : Play
 	public void ABundleCardOffersTheBundleAndBuyingItUnlocksAllItsCarsAndTracks()
 	{
 		Menu();
-		Do("click Track4\nwait 1.5\nclick Track4\nwait 0.5");
+		Choose("Track4");
 		Assert.True(Obj("Bundle").activeInHierarchy);
 		Do("send Tracks bundleBuy\nwait 0.5");
 		Assert.True(DataInterface_CS.GetBool("Track_4"));
@@ -147,7 +147,7 @@ public class JobTests : Play
 	{
 		Save("VideoProfitMultiplier", 2);
 		Menu();
-		Do("click Track2\nwait 1.5\nclick Track2\nwait 0.5\nsend PopupControl OkClicked\nwait 0.5");
+		OpenStore("Track2");
 		Assert.True(Obj("Store").activeInHierarchy);
 		Assert.Equal("0", Text("StoreCoins"));
 		Assert.Equal("12,000", Text("StoreVideoRewardLabel"));
@@ -187,12 +187,13 @@ public class JobTests : Play
 		server.files["/moregames/android/game_1.png"] = Server.Png(64, 32);
 		Scenes.moreGamesUrl = server.url + "moregames/";
 		Menu();
-		WaitFor(() => Obj("MoreGamesButton").activeSelf);
+		Assert.True(Obj("MoreGamesButton").activeSelf);
 		Assert.Equal(64, Get<UI2DSprite>("MoreGamesButton").sprite2D.texture.width);
 		string said = Do("click MoreGames");
 		Assert.Contains("OpenURL: https://games.example/one", said);
 		Assert.False(Obj("MoreGamesButton").activeSelf);
-		WaitFor(() => server.asked.Contains("/moregames/android/game_2.txt"));
+		Do("wait 0.5");
+		Assert.Contains("/moregames/android/game_2.txt", server.asked);
 	}
 
 	[Fact]
@@ -394,12 +395,6 @@ public class JobTests : Play
 		Do("wait 2.1");
 		Assert.Equal("TestScene", Application.loadedLevelName);
 		Assert.NotSame(first, Obj("Test"));
-	}
-
-	static void WaitFor(Func<bool> condition)
-	{
-		for (int i = 0; i < 300 && !condition(); i++) { Thread.Sleep(10); EngineHost.Frame(1f / 60); }
-		Assert.True(condition());
 	}
 
 	/// <summary>A web server on this machine that serves the files it is given.</summary>

@@ -57,6 +57,12 @@ public abstract class Play : IDisposable
 		}
 	}
 
+	/// <summary>Centres a card in its list, then taps it.</summary>
+	protected void Choose(string card) { Do("click " + card + "\nwait 1.5\nclick " + card + "\nwait 0.5"); }
+
+	/// <summary>Opens the store from the unlock popup of a track too dear for the coins.</summary>
+	protected void OpenStore(string track) { Choose(track); Do("send PopupControl OkClicked\nwait 0.5"); }
+
 	/// <summary>Into the home menu, its lists centred.</summary>
 	protected void Menu() { Do("load LoadingHomeMenu\nwait 1.5"); }
 }

@@ -97,7 +97,7 @@ public class RunRuleTests : Play
 		Assert.Equal(0, Coins);
 
 		Menu();
-		Do("click Track2\nwait 1.5\nclick Track2\nwait 0.5\nsend PopupControl OkClicked\nwait 0.5");
+		OpenStore("Track2");
 		Assert.False(Get<UIButton>("StoreVideo").enabled);
 		Advertisement.ready = true;
 		Do("wait 5.1");
@@ -155,7 +155,7 @@ public class MenuRuleTests : Play
 	{
 		Save("Coins", 1000);
 		Menu();
-		Do("click Track3\nwait 1.5\nclick Track3\nwait 0.5");
+		Choose("Track3");
 		Assert.Equal("", Text("PopupNeed"));
 		Do("send PopupControl OkClicked\nwait 0.5");
 		Assert.True(Obj("Store").activeInHierarchy);
@@ -218,7 +218,7 @@ public class MenuRuleTests : Play
 	public void PurchasesWaitUntilTheBoughtCoinsHaveFlown()
 	{
 		Menu();
-		Do("click Track3\nwait 1.5\nclick Track3\nwait 0.5\nsend PopupControl OkClicked\nwait 0.5");
+		OpenStore("Track3");
 		Save("Coins", 20000);
 		Get<StorePopup_CS>("Store").PurchaseEnd(true);
 		Assert.DoesNotContain("Billing", Do("click CoinPack1"));
@@ -232,7 +232,7 @@ public class MenuRuleTests : Play
 	public void TheMenuVideoPaysClosesTheStoreAndAProfitPurchaseUpdatesTheRewards()
 	{
 		Menu();
-		Do("click Track2\nwait 1.5\nclick Track2\nwait 0.5\nsend PopupControl OkClicked\nwait 0.5");
+		OpenStore("Track2");
 		Save("VideoProfitMultiplier", 3);
 		Get<StorePopup_CS>("Store").ProfitEnd(true);
 		Assert.Equal("+30%", Text("ProfitLabel"));
@@ -260,8 +260,7 @@ public class MoreGamesRuleTests : Play
 		server.files["/moregames/android/game_1.png"] = JobTests.Server.Png(8, 8);
 		Scenes.moreGamesUrl = server.url + "moregames/";
 		Menu();
-		for (int i = 0; i < 50 && !server.asked.Contains("/moregames/android/game_1.txt"); i++) System.Threading.Thread.Sleep(10);
-		Do("wait 0.5");
+		Assert.Contains("/moregames/android/game_1.txt", server.asked);
 		Assert.False(Obj("MoreGamesButton").activeSelf);
 		Assert.DoesNotContain("/moregames/android/game_1.png", server.asked);
 	}
