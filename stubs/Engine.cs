@@ -190,7 +190,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ExecuteInEditMode : Attribute { }

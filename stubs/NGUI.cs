@@ -7,7 +7,6 @@ public class UILabel : MonoBehaviour
 {
 	public string text = "";
 	public float alpha = 1;
-	public Color color = Color.white;
 }
 
 public class UI2DSprite : MonoBehaviour
@@ -22,7 +21,7 @@ public class UIButton : MonoBehaviour
 
 public class UIDrawCall
 {
-	public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
+	public enum Clipping { None, SoftClip }
 }
 
 public class UIPanel : MonoBehaviour
@@ -56,18 +55,17 @@ public class UIAnchor : MonoBehaviour
 public class UICenterOnChild : MonoBehaviour
 {
 	public float springStrength = 8;
-	public GameObject centeredObject { get; private set; }
 
 	public void CenterOn(Transform target)
 	{
 		UIPanel panel = NGUITools.FindInParents<UIPanel>(gameObject);
 		UIScrollView view = panel.GetComponent<UIScrollView>();
-		Vector3 offset = panel.cachedTransform.InverseTransformPoint(target.position);
-		Vector3 to = panel.cachedTransform.localPosition - offset;
+		// NGUI moves the clip region against the panel, so the view's centre stays put: the panel
+		// goes to minus the target's place in it.
+		Vector3 to = -panel.cachedTransform.InverseTransformPoint(target.position);
 		if (!view.canMoveHorizontally) to.x = panel.cachedTransform.localPosition.x;
 		if (!view.canMoveVertically) to.y = panel.cachedTransform.localPosition.y;
 		to.z = panel.cachedTransform.localPosition.z;
-		centeredObject = target.gameObject;
 		SpringPanel.Begin(panel.cachedGameObject, to, springStrength);
 	}
 }

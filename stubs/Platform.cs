@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 	}
 
-	public enum KeyCode { LeftArrow, RightArrow, UpArrow, DownArrow, Space, Escape }
+	public enum KeyCode { LeftArrow, RightArrow }
 
 	public static class Input
 	{

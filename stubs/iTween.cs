@@ -5,8 +5,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInSine, easeInOutSine, easeInQuart }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { easeInSine, easeInOutSine, easeInQuart }
+	public enum LoopType { none }
 
 	float delay, time, elapsed;
 	bool local, begun;

@@ -66,6 +66,7 @@ public class JobTests : Play
 		Do("click Track2\nwait 1.5");
 		Assert.Equal(-300, Obj("TracksScroll").transform.localPosition.x, 1);
 		Do("click Track2\nwait 1");
+		Assert.Equal(-300, Obj("TracksScroll").transform.localPosition.x, 1);
 		Assert.Equal(2, DataInterface_CS.GetInt("Track_Selected"));
 		Assert.True(Obj("Cars").activeInHierarchy);
 		Assert.False(Obj("Tracks").activeInHierarchy);
