@@ -201,14 +201,16 @@ public class JobTests : Play
 	public void ARunDrivesTheChosenCarAndPaysEveryThreeHundredMetres()
 	{
 		Save("Car_Selected", 2);
+		Save("Car_2_ENGINE_Level", 5);
 		string said = Do("load LoadingTracks\nwait 0.1");
-		Assert.Contains("LoadingTracks_Truck_start_carLevel_0", said);
+		Assert.Contains("LoadingTracks_Truck_start_carLevel_5", said);
 		Assert.Equal(new Vector3(0, 2, 0).ToString(), Obj("Car").transform.position.ToString());
-		Do("touch FrontTire Ground0\ntouch RearTire Ground0\nsend CarControl SetMoveRight\nwait 1");
+		Do("touch FrontTire Ground0\ntouch RearTire Ground0\nsend CarControl SetMoveRight\nwait 4");
 		Assert.Equal(0.8f, Obj("RightPedal").transform.localScale.y);
 		Assert.True(Get<AudioSource>("TeapotSounds").isPlaying);
 		Assert.True(Get<Rigidbody2D>("RearTire").angularVelocity < 0);
-		Assert.True(Get<AudioSource>("CarSounds").pitch > 1);
+		// The pitch rises to 1.7 with the revs' share on top: 50 / 1000 at the top engine level.
+		Assert.Equal(1.75f, Get<AudioSource>("CarSounds").pitch, 2);
 		Assert.True(Obj("RpmLed5").activeSelf);
 
 		Do("move Car 310 2\nwait 3");
