@@ -160,11 +160,10 @@ namespace UnityEngine
 
 	public class Coroutine
 	{
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal object waitingOn;
 		internal float resumeAt;
 		internal MonoBehaviour owner;
-		internal bool done;
 		internal int steppedFrame = -1;
 	}
 
@@ -183,8 +182,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var co = new Coroutine { owner = this };
-			co.stack.Push(routine);
+			var co = new Coroutine { owner = this, routine = routine };
 			EngineHost.coroutines.Add(co);
 			EngineHost.Step(co);
 			return co;
@@ -437,24 +435,15 @@ namespace UnityEngine
 		{
 			if (co.steppedFrame == Time.frameCount) return;
 			co.steppedFrame = Time.frameCount;
-			if (co.done || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); return; }
+			if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); return; }
 			if (co.waitingOn is WWW w && !w.isDone) return;
-			if (co.waitingOn is Coroutine inner && !inner.done) return;
 			if (co.waitingOn is WaitForSeconds && Time.time + 1e-5f < co.resumeAt) return;
-			while (co.stack.Count > 0)
-			{
-				IEnumerator top = co.stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Debug.Log(e.GetType().Name + ": " + e.Message); more = false; co.stack.Clear(); }
-				if (!more) { co.stack.Pop(); continue; }
-				co.waitingOn = top.Current;
-				if (top.Current is IEnumerator nested) { co.stack.Push(nested); continue; }
-				if (top.Current is WaitForSeconds wait) co.resumeAt = Time.time + wait.seconds;
-				return;
-			}
-			co.done = true;
-			coroutines.Remove(co);
+			bool more;
+			try { more = co.routine.MoveNext(); }
+			catch (Exception e) { Debug.Log(e.GetType().Name + ": " + e.Message); more = false; }
+			if (!more) { coroutines.Remove(co); return; }
+			co.waitingOn = co.routine.Current;
+			if (co.waitingOn is WaitForSeconds wait) co.resumeAt = Time.time + wait.seconds;
 		}
 
 		static void Remove(Object o)

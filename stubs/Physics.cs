@@ -85,7 +85,7 @@ namespace UnityEngine
 	{
 		static T[] Live<T>() where T : Component
 		{
-			return EngineHost.components.OfType<T>().Where(c => c.gameObject.inScene && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled)).ToArray();
+			return Object.FindObjectsOfType<T>().Where(c => !(c is Behaviour b) || b.enabled).ToArray();
 		}
 
 		internal static void Step(float dt)
