@@ -188,13 +188,12 @@ public class JobTests : Play
 		server.files["/moregames/android/game_1.png"] = Server.Png(64, 32);
 		Scenes.moreGamesUrl = server.url + "moregames/";
 		Menu();
-		Assert.True(Obj("MoreGamesButton").activeSelf);
+		WaitFor(() => Obj("MoreGamesButton").activeSelf);
 		Assert.Equal(64, Get<UI2DSprite>("MoreGamesButton").sprite2D.texture.width);
 		string said = Do("click MoreGames");
 		Assert.Contains("OpenURL: https://games.example/one", said);
 		Assert.False(Obj("MoreGamesButton").activeSelf);
-		Do("wait 0.5");
-		Assert.Contains("/moregames/android/game_2.txt", server.asked);
+		WaitFor(() => server.asked.Contains("/moregames/android/game_2.txt"));
 	}
 
 	[Fact]

@@ -47,6 +47,13 @@ public abstract class Play : IDisposable
 		Do("load LoadingTracks\nwait 0.1\ntouch FrontTire Ground0\ntouch RearTire Ground0");
 	}
 
+	/// <summary>Runs frames until the condition holds, for at most ten seconds; a download may be slow.</summary>
+	protected void WaitFor(Func<bool> condition)
+	{
+		for (int i = 0; i < 100 && !condition(); i++) Do("wait 0.1");
+		Assert.True(condition());
+	}
+
 	/// <summary>Turns the car through these angles, a few frames each.</summary>
 	protected void Turn(params float[] angles)
 	{

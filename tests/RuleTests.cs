@@ -260,7 +260,8 @@ public class MoreGamesRuleTests : Play
 		server.files["/moregames/android/game_1.png"] = JobTests.Server.Png(8, 8);
 		Scenes.moreGamesUrl = server.url + "moregames/";
 		Menu();
-		Assert.Contains("/moregames/android/game_1.txt", server.asked);
+		WaitFor(() => server.asked.Contains("/moregames/android/game_1.txt"));
+		Do("wait 0.5");
 		Assert.False(Obj("MoreGamesButton").activeSelf);
 		Assert.DoesNotContain("/moregames/android/game_1.png", server.asked);
 	}
