@@ -152,7 +152,7 @@ public class CarControl : MonoBehaviour {
 				}
 			}
 			
-			
+			if(null == vehicle) return;
 			// The gauges show the current value against the highest seen so far, so the first
 			// reading always shows full.
 			float rpm = vehicle.GetRpm();
@@ -197,7 +197,7 @@ public class CarControl : MonoBehaviour {
 			else{
 				rocketTimer = 0f;
 				rocketOn = false;
-				vehicle.StopRocket();
+				StopRocket();
 			}
 		}
 	}

@@ -59,7 +59,7 @@ public class CarSounds : MonoBehaviour {
 					
 					slipperySound.gameObject.SetActive(true);
 				}
-				else if(slipperySound.gameObject.activeInHierarchy)
+				else if(!(slippery && vehicle.IsOnGround()) && slipperySound.gameObject.activeInHierarchy)
 				{
 					slipperySound.gameObject.SetActive(false);
 				}

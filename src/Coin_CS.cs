@@ -6,6 +6,7 @@ using UnityEngine;
 public class Coin_CS : MonoBehaviour
 {
 	private int val;
+	private bool collected;
 	public TextMesh valTxt;
 
 	public GameObject effect;
@@ -22,12 +23,14 @@ public class Coin_CS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the car body or a wheel collects the coin; the coin is destroyed so it pays out once.
+	/// Only the car body or a wheel collects the coin, and it pays out once: the destroy only
+	/// takes effect at the end of the frame, after every overlapping collider has called this.
 	/// </summary>
 	void OnTriggerStay2D (Collider2D other)
 	{
 		
-		if(other.tag == "Car" || other.tag == "CarWheel") {
+		if(!collected && (other.tag == "Car" || other.tag == "CarWheel")) {
+			collected = true;
 
 			GameObject gGameControl = GameObject.Find("GameControl");
 			if(null != gGameControl) {

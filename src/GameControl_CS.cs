@@ -250,7 +250,7 @@ public class GameControl_CS : MonoBehaviour {
 			}
 			MusicManager.Instance.stop ();
 			
-			int carSelected = DataInterface_CS.GetInt ("Car_Selected");
+			int carSelected = Mathf.Clamp (DataInterface_CS.GetInt ("Car_Selected"), 1, cars.Length);
 			int engineLevel = DataInterface_CS.GetInt("Car_"+carSelected+"_ENGINE_Level");
 			int stabilityLevel = DataInterface_CS.GetInt("Car_"+carSelected+"_STABILITY_Level");
 			int wheeelLevel = DataInterface_CS.GetInt("Car_"+carSelected+"_WHEELS_Level");
@@ -271,7 +271,7 @@ public class GameControl_CS : MonoBehaviour {
 	}
 
 	public void finished(){
-		int carSelected = DataInterface_CS.GetInt ("Car_Selected");
+		int carSelected = Mathf.Clamp (DataInterface_CS.GetInt ("Car_Selected"), 1, cars.Length);
 		int engineLevel = DataInterface_CS.GetInt("Car_"+carSelected+"_ENGINE_Level");
 		int stabilityLevel = DataInterface_CS.GetInt("Car_"+carSelected+"_STABILITY_Level");
 		int wheeelLevel = DataInterface_CS.GetInt("Car_"+carSelected+"_WHEELS_Level");

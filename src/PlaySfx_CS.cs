@@ -31,7 +31,7 @@ public class PlaySfx_CS : MonoBehaviour {
 			{
 				if(!audioSource.isPlaying)
 				{
-					audioSource.Play();
+					audioSource.UnPause();
 				}
 			}
 		}

@@ -57,7 +57,7 @@ public class UnityAds_CS : MonoBehaviour {
 		}
 		else
 		{
-			popup.videoCallBackTastino(false);
+			popup.videoCallBack(false);
 		}
 	}
 	

@@ -22,10 +22,12 @@ namespace UnityEngine
 		public float volume = 1, pitch = 1;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public void Play() { if (enabled) isPlaying = true; }
+		bool paused;
+		public void Play() { if (enabled) { isPlaying = true; paused = false; } }
 		public void PlayOneShot(AudioClip shot) { if (enabled) isPlaying = true; }
-		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; }
+		public void Pause() { paused = isPlaying; isPlaying = false; }
+		public void UnPause() { if (paused) Play(); }
+		public void Stop() { isPlaying = paused = false; }
 	}
 
 	public class ParticleSystem : Component

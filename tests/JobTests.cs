@@ -265,6 +265,8 @@ public class JobTests : Play
 	public void PickupsAndHazardsActOnTheCar()
 	{
 		Run();
+		// A wheel and the body overlap the coin in the same step: it pays once.
+		EngineHost.Contact(Obj("Coin1"), "OnTriggerStay2D", Get<Collider2D>("RearTire"));
 		Do("touch Coin1 Car\nwait 0.1");
 		Assert.Equal(50, Coins);
 		Assert.Null(Obj("Coin1"));
@@ -282,6 +284,12 @@ public class JobTests : Play
 		Assert.Equal(new Color(120 / 255f, 200 / 255f, 40 / 255f, 1), Get<SpriteRenderer>("RearWheelSlippery").color);
 		Assert.Equal(0.005f, Get<CircleCollider2D>("RearTire").sharedMaterial.friction, 4);
 		Assert.True(Get<Animator>("SplatAnimation").GetBool("splat"));
+		Do("send CarControl SetMoveRight\nwait 0.1");
+		for (int i = 0; i < 4; i++)
+		{
+			Do("wait 0.01");
+			Assert.True(Obj("SlipperySound").activeSelf);
+		}
 		Do("wait 10.1");
 		Assert.False(Obj("RearWheelSlippery").activeSelf);
 		Assert.Equal(0.1f, Get<CircleCollider2D>("RearTire").sharedMaterial.friction, 4);

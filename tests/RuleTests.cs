@@ -71,6 +71,8 @@ public class RunRuleTests : Play
 	{
 		Save("Car_Selected", 0);
 		Assert.Contains("LoadingTracks_Jeep_start", Do("load LoadingTracks\nwait 0.1"));
+		Assert.Contains("LoadingTracks_Jeep_finish_carLevel_0", Do("send GameControl DestroyFromBomb\nwait 2"));
+		Assert.True(Obj("EndPanel").activeInHierarchy);
 		Save("Car_Selected", 9);
 		Assert.Contains("LoadingTracks_Rocket Car_start", Do("load LoadingTracks\nwait 0.1"));
 	}
@@ -145,6 +147,8 @@ public class RunRuleTests : Play
 		Vector2 speed = Get<Rigidbody2D>("Car").velocity;
 		Do("wait 0.5");
 		Assert.Equal(speed.x, Get<Rigidbody2D>("Car").velocity.x);
+		Assert.Equal("gas", Get<UIButton>("RightPedal").normalSprite2D.name);
+		Assert.True(Obj("RightLabel").activeSelf);
 	}
 }
 
