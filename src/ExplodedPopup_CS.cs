@@ -161,7 +161,7 @@ public class ExplodedPopup_CS : MonoBehaviour {
 			bfPerUpdate=backflipsCoins;
 			finishPerUpdate=finishCoins;
 
-			GameControl_CS gc = FindObjectOfType<GameControl_CS>() as GameControl_CS;
+			GameControl_CS gc = FindObjectOfType<GameControl_CS>();
 			gc.AddCoins (airtimeCoins);
 			gc.AddCoins(frontflipsCoins);
 			gc.AddCoins(backflipsCoins);

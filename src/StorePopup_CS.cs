@@ -162,7 +162,7 @@ public class StorePopup_CS : MonoBehaviour {
 
 	public void spawnCoin()
 	{
-		GameObject coin = NGUITools.AddChild(uiCamera, coinPrefab) as GameObject;
+		GameObject coin = NGUITools.AddChild(uiCamera, coinPrefab);
 		coin.transform.position = coinSpawn.transform.position;
 		coin.transform.localScale = new Vector2(35,35);
 		iTween.MoveTo(coin, iTween.Hash("x", coinTarget.transform.position.x, "y", coinTarget.transform.position.y,
@@ -205,7 +205,7 @@ public class StorePopup_CS : MonoBehaviour {
 	
 	public void spawnCoinTastino()
 	{
-		GameObject coin = NGUITools.AddChild(uiCamera, coinPrefab) as GameObject;
+		GameObject coin = NGUITools.AddChild(uiCamera, coinPrefab);
 		coin.transform.position = videoButton.transform.position;
 		coin.transform.localScale = new Vector2(60,60);
 		iTween.MoveTo(coin, iTween.Hash("x", coinTargetTastino.transform.position.x, "y", coinTargetTastino.transform.position.y,
@@ -269,7 +269,7 @@ public class StorePopup_CS : MonoBehaviour {
 
 	public void spawnCoinBuy()
 	{
-		GameObject coin = NGUITools.AddChild(uiCamera, coinPrefab) as GameObject;
+		GameObject coin = NGUITools.AddChild(uiCamera, coinPrefab);
 		coin.transform.position = coinSpawnsBuy[index].position;
 		coin.transform.localScale = new Vector2(35,35);
 		iTween.MoveTo(coin, iTween.Hash("x", coinTarget.transform.position.x, "y", coinTarget.transform.position.y,
