@@ -58,10 +58,10 @@ public class ExplodedPopup_CS : MonoBehaviour {
 					airCSound=false;
 					SFXManager.Instance.coinCounter();
 				}
-				float airPur = airPerUpdate * Time.fixedDeltaTime * 0.5f;
-				if(aircoins>airPur){
-					totCoins+=airPur;
-					aircoins-=airPur;
+				float stepCoins = airPerUpdate * Time.fixedDeltaTime * 0.5f;
+				if(aircoins>stepCoins){
+					totCoins+=stepCoins;
+					aircoins-=stepCoins;
 				}else{
 					totCoins+=aircoins;
 					aircoins=0;
@@ -73,10 +73,10 @@ public class ExplodedPopup_CS : MonoBehaviour {
 					ffCSound=false;
 					SFXManager.Instance.coinCounter();
 				}
-				float airPur = ffPerUpdate * Time.fixedDeltaTime * 0.5f;
-				if(ffcoins>airPur){
-					totCoins+=airPur;
-					ffcoins-=airPur;
+				float stepCoins = ffPerUpdate * Time.fixedDeltaTime * 0.5f;
+				if(ffcoins>stepCoins){
+					totCoins+=stepCoins;
+					ffcoins-=stepCoins;
 				}else{
 					totCoins+=ffcoins;
 					ffcoins=0;
@@ -88,10 +88,10 @@ public class ExplodedPopup_CS : MonoBehaviour {
 					bfCSound=false;
 					SFXManager.Instance.coinCounter();
 				}
-				float airPur = bfPerUpdate * Time.fixedDeltaTime * 0.5f;
-				if(bfcoins>airPur){
-					totCoins+=airPur;
-					bfcoins-=airPur;
+				float stepCoins = bfPerUpdate * Time.fixedDeltaTime * 0.5f;
+				if(bfcoins>stepCoins){
+					totCoins+=stepCoins;
+					bfcoins-=stepCoins;
 				}else{
 					totCoins+=bfcoins;
 					bfcoins=0;
@@ -103,10 +103,10 @@ public class ExplodedPopup_CS : MonoBehaviour {
 					finishCSound=false;
 					SFXManager.Instance.coinCounter();
 				}
-				float airPur = finishPerUpdate * Time.fixedDeltaTime * 0.5f;
-				if(finishCoins>airPur){
-					totCoins+=airPur;
-					finishCoins-=airPur;
+				float stepCoins = finishPerUpdate * Time.fixedDeltaTime * 0.5f;
+				if(finishCoins>stepCoins){
+					totCoins+=stepCoins;
+					finishCoins-=stepCoins;
 				}else{
 					totCoins+=finishCoins;
 					finishCoins=0;
@@ -118,10 +118,10 @@ public class ExplodedPopup_CS : MonoBehaviour {
 					videoCSound=false;
 					SFXManager.Instance.coinCounter();
 				}
-				float airPur = videoPerUpdate * Time.fixedDeltaTime * 0.5f;
-				if(videoCoins>airPur){
-					totCoins+=airPur;
-					videoCoins-=airPur;
+				float stepCoins = videoPerUpdate * Time.fixedDeltaTime * 0.5f;
+				if(videoCoins>stepCoins){
+					totCoins+=stepCoins;
+					videoCoins-=stepCoins;
 				}else{
 					totCoins+=videoCoins;
 					videoCoins=0;

@@ -224,9 +224,9 @@ public class Suspension_CS : MonoBehaviour {
 	{
 		bool onGround = false;
 		
-		ColliderCheck lol = gameObject.GetComponentInChildren<ColliderCheck>();
+		ColliderCheck colliderCheck = gameObject.GetComponentInChildren<ColliderCheck>();
 		
-		if(lol.onground)
+		if(colliderCheck.onground)
 		{
 			onGround = true;
 		}
